@@ -1,4 +1,5 @@
 using UnityEngine;
+using ORKFramework;
 using UnityEngine.UI;
 using System.Collections.Generic;
 

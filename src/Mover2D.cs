@@ -1,4 +1,5 @@
 using UnityEngine;
+using ORKFramework;
 
 /// <summary>
 /// Top-down 8-direction walker. Velocity is set directly from integer axis input each physics tick.

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or behaviour; other scripts switch it on and off.
+/// </summary>
+public class SpriteFacing8Direction_Script : MonoBehaviour
+{
+
+}
