@@ -514,17 +514,16 @@ public class ConcertControl_Script : MonoBehaviour
 	{
 		DropletNPC_Function ();
 
-		// Neutral plays strum1 and down-left (1) plays strum0, so these two are crossed over.
 		if (concertFacing == 0)
 		{
-			guitarSource1.clip = strum1_A;
-			guitarSource2.clip = strum1_B;
+			guitarSource1.clip = strum0_A;
+			guitarSource2.clip = strum0_B;
 		}
 
 		if (concertFacing == 1)
 		{
-			guitarSource1.clip = strum0_A;
-			guitarSource2.clip = strum0_B;
+			guitarSource1.clip = strum1_A;
+			guitarSource2.clip = strum1_B;
 		}
 
 		if (concertFacing == 2)

@@ -19,6 +19,21 @@ static class Play
         return trace;
     }
 
+    /// <summary>A fresh engine with every scene registered and this one loaded.</summary>
+    public static StringWriter Scene(string name)
+    {
+        StringWriter trace = Fresh();
+        Scenes.Register();
+        Engine.LoadScene(name);
+        return trace;
+    }
+
+    /// <summary>The trace lines written since the given length of the trace.</summary>
+    public static string Since(StringWriter trace, int from)
+    {
+        return trace.ToString().Substring(from);
+    }
+
     public static void Hold(int frames, params string[] names)
     {
         Engine.Hold(names);

@@ -220,10 +220,7 @@ namespace NordeNex
                     canvasGroup.interactable = fadeIn;
                     canvasGroup.blocksRaycasts = fadeIn;
 
-                    // The step count assumes 30 steps per second, while waits are one sixtieth of
-                    // a second, so the fade may take about half of duration. For example 1s gives
-                    // 30 steps of 0.0333 alpha.
-                    float totalSteps = duration * 30f;
+                    float totalSteps = duration * steps;
                     float alphaDistance = Mathf.Abs(targetAlpha - canvasGroup.alpha);
                     float deltaAlpha = alphaDistance / totalSteps;
 
