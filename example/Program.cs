@@ -80,20 +80,28 @@ public static class Program
             Rigidbody2D body2D = go.GetComponent<Rigidbody2D>();
             NavMeshAgent agent = go.GetComponent<NavMeshAgent>();
             Vector3 velocity = body ? body.velocity : body2D ? (Vector3)body2D.velocity : agent ? agent.velocity : Vector3.zero;
-            bool moving = body || body2D || agent;
-            Show(go, go.name + " at " + go.transform.position + " v " + velocity, write, moving);
+            // A child that only went along with its parent has not moved.
+            bool moved = Changed(go.transform, go.transform.localPosition.ToString());
+            if (write && (body || body2D || agent || moved))
+                Console.WriteLine("  " + go.name + " at " + go.transform.position + " v " + velocity);
             if (go.GetComponent<Slider>() is Slider slider && slider)
-                Show(slider, "slider " + go.name + " " + slider.value, write, false);
+                Show(slider, "slider " + go.name + " " + slider.value.ToString("0.##"), write);
             if (go.GetComponent<CanvasGroup>() is CanvasGroup group && group)
-                Show(group, "alpha " + go.name + " " + group.alpha.ToString("0.###"), write, false);
+                Show(group, "alpha " + go.name + " " + group.alpha.ToString("0.###"), write);
             if (go.GetComponent<Image>() is Image image && image)
-                Show(image, "image " + go.name + " " + (image.sprite ? image.sprite.name : "none") + " fill " + image.fillAmount.ToString("0.###"), write, false);
+                Show(image, "image " + go.name + " " + (image.sprite ? image.sprite.name : "none") + " fill " + image.fillAmount.ToString("0.###"), write);
         }
     }
 
-    static void Show(object key, string text, bool write, bool always)
+    static void Show(object key, string text, bool write)
     {
-        if (write && (always || !shown.TryGetValue(key, out string before) || before != text)) Console.WriteLine("  " + text);
+        if (Changed(key, text) && write) Console.WriteLine("  " + text);
+    }
+
+    static bool Changed(object key, string text)
+    {
+        bool changed = !shown.TryGetValue(key, out string before) || before != text;
         shown[key] = text;
+        return changed;
     }
 }

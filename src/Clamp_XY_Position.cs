@@ -30,11 +30,10 @@ public class Clamp_XY_Position : MonoBehaviour
             changeTrigger = true;
         }
 
-        // changeTrigger is never reset, so after the first correction the stored position is
-        // reapplied every frame.
         if (changeTrigger)
         {
             transform.position = changedPosition;
+            changeTrigger = false;
         }
 
     }
@@ -57,6 +56,7 @@ public class Clamp_XY_Position : MonoBehaviour
         if (changeTrigger)
         {
             transform.position = changedPosition;
+            changeTrigger = false;
         }
 
     }

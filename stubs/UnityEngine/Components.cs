@@ -57,6 +57,7 @@ namespace UnityEngine
     public sealed class Animator : Component
     {
         [NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        [NonSerialized] readonly Dictionary<string, float> traced = new Dictionary<string, float>();
         [NonSerialized] internal float normalizedTime;
 
         public float GetFloat(string name)
@@ -65,10 +66,17 @@ namespace UnityEngine
             return value;
         }
 
-        public void SetFloat(string name, float value)
+        public void SetFloat(string name, float value) { floats[name] = value; }
+
+        /// <summary>Once a frame: the floats whose value changed since the last frame.</summary>
+        internal void TraceChanges()
         {
-            if (GetFloat(name) != value) Engine.Trace("anim " + this.name + " " + name + " " + value.ToString(CultureInfo.InvariantCulture));
-            floats[name] = value;
+            foreach (KeyValuePair<string, float> pair in floats)
+            {
+                if (traced.TryGetValue(pair.Key, out float before) && before == pair.Value) continue;
+                Engine.Trace("anim " + name + " " + pair.Key + " " + pair.Value.ToString(CultureInfo.InvariantCulture));
+                traced[pair.Key] = pair.Value;
+            }
         }
 
         public void Play(string stateName, int layer, float normalizedTime)

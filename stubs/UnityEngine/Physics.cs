@@ -197,6 +197,7 @@ namespace UnityEngine
 
     internal static class World
     {
+        const float Friction = 0.4f;
         static HashSet<Tuple<ColliderBase, ColliderBase>> contacts = new HashSet<Tuple<ColliderBase, ColliderBase>>();
 
         internal static void Clear() { contacts.Clear(); }
@@ -283,12 +284,14 @@ namespace UnityEngine
                     Vector3 shift = Vector3.zero;
                     shift[shallowest] = depth * side;
                     body.transform.position += shift;
-                    if (body.velocityValue[shallowest] * side < 0)
-                    {
-                        Vector3 velocity = body.velocityValue;
-                        velocity[shallowest] = 0;
-                        body.velocityValue = velocity;
-                    }
+                    Vector3 velocity = body.velocityValue;
+                    if (velocity[shallowest] * side >= 0) continue;
+                    // Friction: the speed along the surface loses a share of the speed stopped.
+                    float stopped = Mathf.Abs(velocity[shallowest]);
+                    velocity[shallowest] = 0;
+                    for (int axis = 0; axis < axes; axis++)
+                        velocity[axis] = velocity[axis] > 0 ? Mathf.Max(0, velocity[axis] - Friction * stopped) : Mathf.Min(0, velocity[axis] + Friction * stopped);
+                    body.velocityValue = velocity;
                 }
         }
 
