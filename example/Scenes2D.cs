@@ -49,9 +49,9 @@ public static partial class Scenes
         trampolineRoot.AddComponent<Animator>();
         Trigger2D("Trampoline", -9, 0.15f, 1, 0.3f, trampolineRoot).gameObject.AddComponent<ChibiTrampolineScript>();
 
-        MovingPlatform("Platform", 7, 10, 0.1f);
+        MovingPlatform("Platform", 7, 10, 1.4f);
         MovingPlatform("Carpet", -4, 4, 3);
-        GameObject bomb = Make("Bomb", 7, 2);
+        GameObject bomb = Make("Bomb", 7, 3);
         bomb.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         bomb.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
         bomb.AddComponent<Moving_Platform_2D_BombVersion_Script>();
