@@ -3,7 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The 2D scenes: chibi, sidescroller, jetman and topdown. The ground is one box with its top at
-/// y = 0, and what stands in the floor is sunk into it, so that nothing trips on a seam.
+/// y = 0, and what stands in the floor is sunk into it, so that nothing trips on a seam; the
+/// moving platforms are triggers that carry what stands in them.
 /// </summary>
 public static partial class Scenes
 {
@@ -49,9 +50,9 @@ public static partial class Scenes
         trampolineRoot.AddComponent<Animator>();
         Trigger2D("Trampoline", -9, 0.15f, 1, 0.3f, trampolineRoot).gameObject.AddComponent<ChibiTrampolineScript>();
 
-        MovingPlatform("Platform", 7, 10, 1.4f);
-        MovingPlatform("Carpet", -4, 4, 3);
-        GameObject bomb = Make("Bomb", 7, 3);
+        MovingPlatform("Platform", -2, -5, 0);
+        MovingPlatform("Carpet", 4, -4, 2.6f);
+        GameObject bomb = Make("Bomb", -2, 2);
         bomb.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         bomb.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
         bomb.AddComponent<Moving_Platform_2D_BombVersion_Script>();
@@ -99,17 +100,16 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A trigger tagged MovingPlatform over a solid deck, going between two points at a height.
+    /// A trigger tagged MovingPlatform, 2 wide and 0.8 high from y, going between two points.
     /// </summary>
     static void MovingPlatform(string name, float fromX, float toX, float y)
     {
-        GameObject platform = Trigger2D(name, fromX, y + 0.5f, 2, 0.8f).gameObject;
+        GameObject platform = Trigger2D(name, fromX, y + 0.4f, 2, 0.8f).gameObject;
         platform.tag = "MovingPlatform";
-        Box2D(name + "Deck", fromX, y - 0.1f, 2, 0.2f).transform.SetParent(platform.transform);
         PointPathScript path = platform.AddComponent<PointPathScript>();
         path.speed = 0.02f;
         path.pauseTime = 0.2f;
-        path.points = new[] { Make(name + "Point0", fromX, y + 0.5f).transform, Make(name + "Point1", toX, y + 0.5f).transform };
+        path.points = new[] { Make(name + "Point0", fromX, y + 0.4f).transform, Make(name + "Point1", toX, y + 0.4f).transform };
     }
 
     /// <summary>

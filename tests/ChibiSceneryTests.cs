@@ -32,11 +32,11 @@ public class ChibiSceneryTests
         Transform platform = GameObject.Find("Platform").transform;
         Transform carpet = GameObject.Find("Carpet").transform;
 
-        Wayne().transform.position = platform.position + new Vector3(0, -0.3f, 0);
-        Play.Hold(20);
+        Wayne().transform.position = platform.position + new Vector3(0, -0.4f, 0);
+        Play.Hold(30);
         Assert.Same(platform, Wayne().transform.parent);
         Assert.Equal(platform.position.x, Wayne().transform.position.x, 2);
-        Play.Until(() => Wayne().transform.parent == null, "Left");
+        Play.Until(() => Wayne().transform.parent == null, "Right");
 
         Wayne().transform.position = carpet.position + new Vector3(0, -0.3f, 0);
         Play.Hold(2);
@@ -68,13 +68,13 @@ public class ChibiSceneryTests
         Transform platform = GameObject.Find("Platform").transform;
 
         Play.Hold(175);
-        Assert.Equal(10, platform.position.x, 3);
+        Assert.Equal(-5, platform.position.x, 3);
         Play.Hold(10);
-        Assert.Equal(10, platform.position.x, 3);
+        Assert.Equal(-5, platform.position.x, 3);
         Play.Hold(20);
-        Assert.True(platform.position.x < 10);
+        Assert.True(platform.position.x > -5);
         Play.Hold(150);
-        Assert.Equal(7, platform.position.x, 3);
+        Assert.Equal(-2, platform.position.x, 3);
     }
 
     [Fact]
