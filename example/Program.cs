@@ -70,7 +70,7 @@ public static class Program
 
     /// <summary>
     /// A line for each object with a body or an agent, or that moved, and for each slider, canvas
-    /// group and image that changed.
+    /// group, sprite and image that changed.
     /// </summary>
     static void Print(bool write)
     {
@@ -88,6 +88,8 @@ public static class Program
                 Show(slider, "slider " + go.name + " " + slider.value.ToString("0.##"), write);
             if (go.GetComponent<CanvasGroup>() is CanvasGroup group && group)
                 Show(group, "alpha " + go.name + " " + group.alpha.ToString("0.###"), write);
+            if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && sprite)
+                Show(sprite, "sprite " + go.name + (sprite.enabled ? " color " + sprite.color : " hidden"), write);
             if (go.GetComponent<Image>() is Image image && image)
                 Show(image, "image " + go.name + " " + (image.sprite ? image.sprite.name : "none") + " fill " + image.fillAmount.ToString("0.###"), write);
         }

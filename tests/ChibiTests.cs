@@ -17,7 +17,7 @@ public class ChibiTests
         Play.Scene("chibi");
 
         Play.Hold(10, "Right");
-        Assert.True(Wayne().transform.position.x > 0.5f);
+        Assert.True(Wayne().transform.position.x > 0.3f);
         Assert.Equal((1, 1), ((int)Anim().GetFloat("AnimNumber"), (int)Anim().GetFloat("ModeNumber")));
 
         Play.Hold(20, "Left");

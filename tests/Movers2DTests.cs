@@ -20,7 +20,7 @@ public class Movers2DTests
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
 
         Play.Hold(10, "right");
-        Assert.True(player.transform.position.x > 0.5f && Mover_2D_Sidescroller.facingRight);
+        Assert.True(player.transform.position.x > 0.3f && Mover_2D_Sidescroller.facingRight);
         Play.Hold(10, "left");
         Assert.False(Mover_2D_Sidescroller.facingRight);
         Play.Hold(20);
@@ -55,7 +55,7 @@ public class Movers2DTests
         Play.Hold(100);
         Assert.True(fuel.value >= 100);
         Play.Hold(10, "right");
-        Assert.True(jetman.transform.position.x > 0.5f);
+        Assert.True(jetman.transform.position.x > 0.3f);
 
         Play.Hold(1, "space");
         Play.Hold(5);

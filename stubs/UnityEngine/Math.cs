@@ -172,6 +172,11 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color red { get { return new Color(1, 0, 0, 1); } }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r, g, b, a);
+        }
     }
 
     public struct Color32

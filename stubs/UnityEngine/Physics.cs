@@ -7,6 +7,7 @@ using UnityEngine.AI;
 
 namespace UnityEngine
 {
+    /// <summary>Impulse and VelocityChange change the velocity at once, Force and Acceleration over the next step.</summary>
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
     public enum ForceMode2D { Force, Impulse }
@@ -20,7 +21,7 @@ namespace UnityEngine
     /// <summary>What the two kinds of body share in the stand-in.</summary>
     public abstract class BodyBase : Component
     {
-        [NonSerialized] internal Vector3 velocityValue, forces, impulses;
+        [NonSerialized] internal Vector3 velocityValue, forces;
 
         internal abstract bool Is2D { get; }
         internal abstract Vector3 Gravity { get; }
@@ -38,7 +39,7 @@ namespace UnityEngine
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) impulses += (Vector3)force;
+            if (mode == ForceMode2D.Impulse) velocityValue += (Vector3)force;
             else forces += (Vector3)force;
         }
 
@@ -57,7 +58,7 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) impulses += force;
+            if (mode == ForceMode.Impulse || mode == ForceMode.VelocityChange) velocityValue += force;
             else forces += force;
         }
 
@@ -238,8 +239,8 @@ namespace UnityEngine
                 foreach (BodyBase body in go.components.OfType<BodyBase>().ToArray())
                 {
                     float dt = Time.fixedDeltaTime;
-                    Vector3 velocity = body.velocityValue + body.Gravity * dt + body.forces * dt + body.impulses;
-                    body.forces = body.impulses = Vector3.zero;
+                    Vector3 velocity = body.velocityValue + body.Gravity * dt + body.forces * dt;
+                    body.forces = Vector3.zero;
                     velocity *= Mathf.Max(0, 1 - body.Drag * dt);
                     for (int axis = 0; axis < 3; axis++)
                         if ((body.FrozenAxes & (1 << axis)) != 0) velocity[axis] = 0;
