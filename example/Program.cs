@@ -69,8 +69,8 @@ public static class Program
     }
 
     /// <summary>
-    /// A line for each object with a body or an agent, or that moved, and for each slider, canvas
-    /// group, sprite and image that changed.
+    /// A line for each object with a body or an agent, or that moved, and for each turn, slider,
+    /// canvas group, sprite and image that changed.
     /// </summary>
     static void Print(bool write)
     {
@@ -84,6 +84,7 @@ public static class Program
             bool moved = Changed(go.transform, go.transform.localPosition.ToString());
             if (write && (body || body2D || agent || moved))
                 Console.WriteLine("  " + go.name + " at " + go.transform.position + " v " + velocity);
+            Show(go, "turn " + go.name + " " + go.transform.eulerAngles, write);
             if (go.GetComponent<Slider>() is Slider slider && slider)
                 Show(slider, "slider " + go.name + " " + slider.value.ToString("0.##"), write);
             if (go.GetComponent<CanvasGroup>() is CanvasGroup group && group)

@@ -126,7 +126,7 @@ namespace UnityEngine
         static float Angle360(float radians)
         {
             float degrees = radians * Mathf.Rad2Deg % 360;
-            if (degrees < 0) degrees += 360;
+            if (degrees <= 0) degrees += 360;
             return degrees > 359.9995f ? 0 : degrees;
         }
 
