@@ -84,7 +84,9 @@ public static class Program
             bool moved = Changed(go.transform, go.transform.localPosition.ToString());
             if (write && (body || body2D || agent || moved))
                 Console.WriteLine("  " + go.name + " at " + go.transform.position + " v " + velocity);
-            Show(go, "turn " + go.name + " " + go.transform.eulerAngles, write);
+            bool known = shown.ContainsKey(go);
+            string turn = "turn " + go.name + " " + go.transform.eulerAngles;
+            if (Changed(go, turn) && known && write) Console.WriteLine("  " + turn);
             if (go.GetComponent<Slider>() is Slider slider && slider)
                 Show(slider, "slider " + go.name + " " + slider.value.ToString("0.##"), write);
             if (go.GetComponent<CanvasGroup>() is CanvasGroup group && group)
