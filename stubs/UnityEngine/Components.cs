@@ -97,19 +97,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float pitch = 1;
-        [NonSerialized] bool playing;
-
-        public bool isPlaying { get { return playing; } }
 
         public void Play() { PlayOneShot(clip); }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)
         {
-            playing = true;
             Engine.Trace("sound " + name + " " + (clip == null ? "none" : clip.name) + " pitch " + pitch.ToString("0.###", CultureInfo.InvariantCulture));
         }
-
-        public void Stop() { playing = false; }
     }
 
     public sealed class Sprite : Object

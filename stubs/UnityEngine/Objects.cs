@@ -57,7 +57,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public Transform transform { get { return (Transform)components[0]; } }
         public bool activeSelf { get { return activeFlag; } }
 
@@ -117,12 +116,10 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return gameObjectField; } internal set { gameObjectField = value; } }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-        public bool CompareTag(string tag) { return gameObject.CompareTag(tag); }
     }
 
     public class Behaviour : Component

@@ -44,7 +44,7 @@ namespace UnityEngine
         }
 
         internal override bool Is2D { get { return true; } }
-        internal override Vector3 Gravity { get { return Physics2D.gravity * gravityScale; } }
+        internal override Vector3 Gravity { get { return (Vector3)Physics2D.gravity * gravityScale; } }
         internal override int FrozenAxes { get { return (int)constraints & 3; } }
     }
 
