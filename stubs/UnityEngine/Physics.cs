@@ -203,7 +203,7 @@ namespace UnityEngine
 
         internal static void Clear() { contacts.Clear(); }
 
-        static IEnumerable<ColliderBase> Colliders()
+        static List<ColliderBase> Colliders()
         {
             return Engine.Live().SelectMany(go => go.components.OfType<ColliderBase>())
                 .Where(c => c.enabled && (c.Body == null || c.Body.Collides)).ToList();
@@ -233,7 +233,9 @@ namespace UnityEngine
 
         internal static void Step()
         {
-            List<ColliderBase> colliders = Colliders().ToList();
+            List<ColliderBase> colliders = Colliders();
+            // Each collider's body, looked up once for the push-out and the pairs below.
+            Dictionary<ColliderBase, BodyBase> bodies = colliders.ToDictionary(c => c, c => c.Body);
             foreach (GameObject go in Engine.Live())
             {
                 foreach (BodyBase body in go.components.OfType<BodyBase>().ToArray())
@@ -246,7 +248,7 @@ namespace UnityEngine
                         if ((body.FrozenAxes & (1 << axis)) != 0) velocity[axis] = 0;
                     body.velocityValue = velocity;
                     body.transform.position += velocity * dt;
-                    if (body.Collides) PushOut(body, colliders);
+                    if (body.Collides) PushOut(body, colliders, bodies);
                 }
                 foreach (NavMeshAgent agent in go.components.OfType<NavMeshAgent>().ToArray()) agent.Move();
             }
@@ -254,7 +256,7 @@ namespace UnityEngine
             HashSet<Tuple<ColliderBase, ColliderBase>> touching = new HashSet<Tuple<ColliderBase, ColliderBase>>();
             foreach (ColliderBase a in colliders)
                 foreach (ColliderBase b in colliders)
-                    if (a.id < b.id && a.Is2D == b.Is2D && (a.Body != null || b.Body != null) && a.Body != b.Body
+                    if (a.id < b.id && a.Is2D == b.Is2D && (bodies[a] != null || bodies[b] != null) && bodies[a] != bodies[b]
                         && Gap(a.bounds, b.bounds, a.Is2D ? 2 : 3) <= 1e-3f)
                         touching.Add(Tuple.Create(a, b));
             foreach (Tuple<ColliderBase, ColliderBase> pair in touching) Tell(pair, contacts.Contains(pair) ? "Stay" : "Enter");
@@ -264,11 +266,11 @@ namespace UnityEngine
         }
 
         /// <summary>Pushes the body's solid colliders out of solid colliders that have no body, along the shallowest axis.</summary>
-        static void PushOut(BodyBase body, List<ColliderBase> colliders)
+        static void PushOut(BodyBase body, List<ColliderBase> colliders, Dictionary<ColliderBase, BodyBase> bodies)
         {
             int axes = body.Is2D ? 2 : 3;
-            foreach (ColliderBase own in colliders.Where(c => !c.isTrigger && c.Body == body))
-                foreach (ColliderBase other in colliders.Where(c => !c.isTrigger && c.Is2D == body.Is2D && c.Body == null))
+            foreach (ColliderBase own in colliders.Where(c => !c.isTrigger && bodies[c] == body))
+                foreach (ColliderBase other in colliders.Where(c => !c.isTrigger && c.Is2D == body.Is2D && bodies[c] == null))
                 {
                     Bounds a = own.bounds, b = other.bounds;
                     if (Gap(a, b, axes) >= 0) continue;
