@@ -92,7 +92,7 @@ public static class Program
             if (go.GetComponent<CanvasGroup>() is CanvasGroup group && group)
                 Show(group, "alpha " + go.name + " " + group.alpha.ToString("0.###"), write);
             if (go.GetComponent<SpriteRenderer>() is SpriteRenderer sprite && sprite)
-                Show(sprite, "sprite " + go.name + (sprite.enabled ? " color " + sprite.color : " hidden"), write);
+                Show(sprite, "sprite " + go.name + " order " + sprite.sortingOrder + (sprite.enabled ? " color " + sprite.color : " hidden"), write);
             if (go.GetComponent<Image>() is Image image && image)
                 Show(image, "image " + go.name + " " + (image.sprite ? image.sprite.name : "none") + " fill " + image.fillAmount.ToString("0.###"), write);
         }

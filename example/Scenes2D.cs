@@ -65,13 +65,6 @@ public static partial class Scenes
             clayWater.waters[i] = Make("Water" + i, -3 + i, -0.5f, 0, clayWater.gameObject);
             clayWater.waters[i].SetActive(i == 0);
         }
-
-        Clamp_XY_Position clamp = Make("Balloon", -10, 4).AddComponent<Clamp_XY_Position>();
-        clamp.xClamp = -11;
-        clamp.yClamp = 5;
-        GameObject layered = Make("Signpost", 2, 1.5f);
-        layered.AddComponent<SpriteRenderer>();
-        layered.AddComponent<Moving_Layer_Order>();
     }
 
     /// <summary>An enemy that melts in, walks and turns at walls and at the Node.</summary>
@@ -180,5 +173,10 @@ public static partial class Scenes
         walker.AddComponent<Rigidbody2D>().gravityScale = 0;
         walker.AddComponent<Animator>();
         walker.AddComponent<Mover2D>();
+        walker.AddComponent<SpriteRenderer>();
+        walker.AddComponent<Moving_Layer_Order>();
+        Clamp_XY_Position clamp = walker.AddComponent<Clamp_XY_Position>();
+        clamp.xClamp = -1;
+        clamp.yClamp = 1;
     }
 }

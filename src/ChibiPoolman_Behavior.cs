@@ -99,6 +99,7 @@ public class ChibiPoolman_Behavior : MonoBehaviour
                 LD40_AudioManagerScript.enemyHurt_SEBool = true;
             }
 
+            CancelInvoke("endMelt");
             // Hides the first child while dying; endMelt shows it again only after a melt-in.
             transform.GetChild(0).gameObject.SetActive(false);
             anim.SetFloat("ModeNumber", 3f);

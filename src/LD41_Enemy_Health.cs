@@ -7,6 +7,7 @@ using UnityEngine;
 public class LD41_Enemy_Health : MonoBehaviour
 {
     public int health = 3;
+    [System.NonSerialized]
     public bool deadBool;
 
     void OnTriggerEnter2D(Collider2D other)

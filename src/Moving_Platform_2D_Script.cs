@@ -15,7 +15,7 @@ public class Moving_Platform_2D_Script : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D other) {
 
-        if (inside2D == false && other.gameObject.CompareTag("MovingPlatform")) {
+        if ((inside2D == false || other.gameObject.name.Contains("Carpet")) && other.gameObject.CompareTag("MovingPlatform")) {
 
             // Carpets take priority. Entering one reparents even over another platform, and while
             // on a carpet other platforms are ignored, both on entry and on exit.

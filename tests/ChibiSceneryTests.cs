@@ -2,8 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The chibi scene's scenery: trampoline, propeller, moving platforms, the bomb, water, the
-/// clamped balloon and the layered sign.
+/// The chibi scene's scenery: trampoline, propeller, moving platforms, the bomb and water.
 /// </summary>
 public class ChibiSceneryTests
 {
@@ -26,7 +25,7 @@ public class ChibiSceneryTests
     }
 
     [Fact]
-    public void ThePlayerRidesAPlatformAndOnACarpetPlatformsAreIgnored()
+    public void ThePlayerRidesAPlatformAndACarpetTakesHimOffItButNotBack()
     {
         Play.Scene("chibi");
         Transform platform = GameObject.Find("Platform").transform;
@@ -36,14 +35,14 @@ public class ChibiSceneryTests
         Play.Hold(30);
         Assert.Same(platform, Wayne().transform.parent);
         Assert.Equal(platform.position.x, Wayne().transform.position.x, 2);
-        Play.Until(() => Wayne().transform.parent == null, "Right");
 
-        Wayne().transform.position = carpet.position + new Vector3(0, -0.3f, 0);
-        Play.Hold(2);
+        carpet.position = platform.position;
+        Play.Hold(1);
+        Assert.Same(carpet, Wayne().transform.parent);
+        platform.position += new Vector3(0, 5, 0);
+        Play.Hold(1);
         Assert.Same(carpet, Wayne().transform.parent);
         platform.position = carpet.position;
-        Play.Hold(1);
-        platform.position += new Vector3(0, 5, 0);
         Play.Hold(1);
         Assert.Same(carpet, Wayne().transform.parent);
     }
@@ -89,33 +88,5 @@ public class ChibiSceneryTests
             for (int i = 0; i < 3; i++) Assert.Equal(i == shown, waters[i].activeSelf);
             Play.Hold(49);
         }
-    }
-
-    [Fact]
-    public void ABalloonPushedPastItsLimitsIsPutBackOnceThenMovesFreely()
-    {
-        Play.Scene("chibi");
-        Transform balloon = GameObject.Find("Balloon").transform;
-
-        balloon.position = new Vector3(-12, 6, 0);
-        Play.Hold(2);
-        Assert.Equal(new Vector3(-11, 5, 0), balloon.position);
-
-        balloon.position = new Vector3(-10, 3, 0);
-        Play.Hold(1);
-        Assert.Equal(new Vector3(-10, 3, 0), balloon.position);
-    }
-
-    [Fact]
-    public void TheSortingOrderFollowsTheSpritesBottomEdge()
-    {
-        Play.Scene("chibi");
-        GameObject sign = GameObject.Find("Signpost");
-
-        Play.Hold(1);
-        Assert.Equal(-100, sign.GetComponent<SpriteRenderer>().sortingOrder);
-        sign.transform.position = new Vector3(2, -1.5f, 0);
-        Play.Hold(1);
-        Assert.Equal(200, sign.GetComponent<SpriteRenderer>().sortingOrder);
     }
 }

@@ -147,4 +147,37 @@ public class ChibiTests
         Assert.True(poolman == null);
         Assert.Equal(1, Count(trace, "instantiate ChibiPoolman"));
     }
+
+    [Fact]
+    public void EachKillGivesOneNewPoolmanThatMeltsInAndWalks()
+    {
+        StringWriter trace = Play.Scene("chibi");
+
+        Play.Hold(75, "Right");
+        Play.Hold(5);
+        Play.Hold(1, "Slap");
+        for (int i = 0; i < 20; i++)
+        {
+            Play.Hold(30);
+            Play.Hold(1, "Slap");
+        }
+        Assert.Equal(2, Count(trace, "instantiate ChibiPoolman"));
+        GameObject third = GameObject.Find("ChibiPoolman(Clone)(Clone)");
+        Assert.Equal(1, third.GetComponent<Animator>().GetFloat("ModeNumber"));
+        Assert.True(third.transform.position.x < 8);
+    }
+
+    [Fact]
+    public void APoolmanShotDuringItsMeltInIsReplacedOnceWithItsFaceHidden()
+    {
+        StringWriter trace = Play.Scene("chibi");
+
+        Play.Hold(52, "Right");
+        Play.Hold(1, "Dodge");
+        Play.Hold(12);
+        Play.Hold(1, "Slap");
+        Play.Until(() => GameObject.Find("ChibiPoolman") == null);
+        Assert.Equal(1, Count(trace, "instantiate ChibiPoolman"));
+        Assert.Equal(0, Count(trace, "active PoolmanFace true"));
+    }
 }

@@ -106,4 +106,32 @@ public class Movers2DTests
         Play.Hold(2, "Down");
         Assert.Equal(1, anim.GetFloat("ArrowDown"));
     }
+
+    [Fact]
+    public void TheWalkerIsHeldAtXClampAndYClampAndWalksFreelyAway()
+    {
+        Play.Scene("topdown");
+        Transform walker = Find("Walker").transform;
+
+        Play.Hold(60, "Left");
+        Assert.Equal(-1, walker.position.x, 3);
+        Play.Hold(5, "Right");
+        Assert.Equal(-0.9f, walker.position.x, 3);
+        Play.Hold(60, "Up");
+        Assert.Equal(1, walker.position.y, 3);
+        Play.Hold(5, "Down");
+        Assert.Equal(0.9f, walker.position.y, 3);
+    }
+
+    [Fact]
+    public void TheWalkersSortingOrderRisesAsItWalksDown()
+    {
+        Play.Scene("topdown");
+        GameObject walker = Find("Walker");
+
+        Play.Hold(1);
+        Assert.Equal(50, walker.GetComponent<SpriteRenderer>().sortingOrder);
+        Play.Hold(50, "Down");
+        Assert.InRange(walker.GetComponent<SpriteRenderer>().sortingOrder, 149, 151);
+    }
 }
