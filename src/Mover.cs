@@ -183,7 +183,10 @@ public class Mover : MonoBehaviour {
 	/// </summary>
 	void ResetCollision() {
 		foreach (Collider col in ignoredColliders) {
-			col.enabled = true;
+			// A collider destroyed since its dodge is skipped.
+			if (col != null) {
+				col.enabled = true;
+			}
 		}
 	}
 

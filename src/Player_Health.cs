@@ -108,12 +108,16 @@ public class Player_Health : MonoBehaviour {
 	}
 
 	void HurtColor () {
-		Inverter.GetComponent<SpriteRenderer>().enabled = true;
+		if (Inverter) {
+			Inverter.GetComponent<SpriteRenderer>().enabled = true;
+		}
 		MainSprite.GetComponent<SpriteRenderer>().enabled = false;
 		spRend.color = Color.white;		
 	}
 	void ResetColor () {
-		Inverter.GetComponent<SpriteRenderer>().enabled = false;
+		if (Inverter) {
+			Inverter.GetComponent<SpriteRenderer>().enabled = false;
+		}
 		MainSprite.GetComponent<SpriteRenderer>().enabled = true;
 	}
 }

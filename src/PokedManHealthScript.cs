@@ -11,7 +11,8 @@ public class PokedManHealthScript : MonoBehaviour
     public string meltDownClip;
     public Color initialColor;
     /// <summary>
-    /// Shared count of live instances: raised in Start, lowered once when the melt begins.
+    /// Shared count of live instances: raised in Start, lowered once when the melt begins, or on
+    /// destroy for an instance that never melted.
     /// </summary>
     public static int PokedManQuantity;
     private bool firstTrigger;
@@ -55,6 +56,13 @@ public class PokedManHealthScript : MonoBehaviour
             }
         }
 
+    }
+    void OnDestroy()
+    {
+        if (!firstTrigger)
+        {
+            PokedManQuantity--;
+        }
     }
     void resetColor()
     {

@@ -73,6 +73,23 @@ public class WorldTests
     }
 
     [Fact]
+    public void ADodgeEndsWhenAPokedManDodgedThroughBeforeIsGone()
+    {
+        Play.Scene("world");
+
+        Play.Hold(50);
+        Play.Hold(1, "Up", "Dodge");
+        Play.Hold(30, "Up");
+        Object.Destroy(Find("PokedManNorth"));
+        Play.Until(() => Check_If_Grounded.isGrounded);
+        Play.Hold(60);
+        Play.Hold(1, "Up", "Dodge");
+        Assert.True(Mover.isDodging);
+        Play.Hold(30);
+        Assert.False(ORK.Game.Variables.GetBool("IgnoreBattle") || Mover.isDodging);
+    }
+
+    [Fact]
     public void AirDashIsLevelAndAHeldDodgeGoesOnProneUntilLetGo()
     {
         Play.Scene("world");
@@ -120,6 +137,20 @@ public class WorldTests
             return Health().currentHealth < 4 || ++frames > 100;
         });
         Assert.InRange(frames, 50, 54);
+    }
+
+    [Fact]
+    public void WithNoInverterWayneIsStillWoundedAndHisSpriteFlashes()
+    {
+        Play.Scene("world");
+        Health().Inverter = null;
+        SpriteRenderer main = Find("MainSprite").GetComponent<SpriteRenderer>();
+
+        Play.Hold(40, "Right");
+        Assert.Equal(4, Health().currentHealth);
+        Assert.False(main.enabled);
+        Play.Hold(80);
+        Assert.True(main.enabled);
     }
 
     [Theory]
@@ -185,6 +216,18 @@ public class WorldTests
         Assert.Equal(quantity - 1, PokedManHealthScript.PokedManQuantity);
         Play.Hold(60);
         Assert.True(pokedMan == null);
+    }
+
+    [Fact]
+    public void ReloadingTheWorldKeepsTheCountOfLivePokedMen()
+    {
+        Play.Scene("world");
+        Play.Hold(1);
+        int quantity = PokedManHealthScript.PokedManQuantity;
+
+        Engine.LoadScene("world");
+        Play.Hold(1);
+        Assert.Equal(quantity, PokedManHealthScript.PokedManQuantity);
     }
 
     [Fact]

@@ -83,7 +83,18 @@ namespace UnityEngine
         static int count;
         [NonSerialized] internal readonly int id = ++count;
         public bool isTrigger;
-        public bool enabled = true;
+        bool enabledFlag = true;
+
+        /// <summary>As in Unity, a destroyed collider can no longer be switched.</summary>
+        public bool enabled
+        {
+            get { return enabledFlag; }
+            set
+            {
+                if (destroyed) throw new NullReferenceException("The " + GetType().Name + " of " + name + " has been destroyed");
+                enabledFlag = value;
+            }
+        }
 
         internal abstract bool Is2D { get; }
         internal abstract Vector3 Center { get; }
