@@ -52,7 +52,10 @@ public class ConcertOcean_Script : MonoBehaviour
 		{
 			// Searches by the name "Wayne" each physics step until it is found; the fade only
 			// starts after that.
-			playerTransform = GameObject.Find ("Wayne").transform;
+			if (GameObject.Find ("Wayne") != null)
+			{
+				playerTransform = GameObject.Find ("Wayne").transform;
+			}
 
 		}
 

@@ -496,8 +496,8 @@ public class Mover : MonoBehaviour {
 			}
 
 			// With no direction held on the ground, horizontal velocity is zeroed at once so the
-			// player does not slide.
-			if (!myMasonInput.GetButton("Up") && !myMasonInput.GetButton("Down") && !myMasonInput.GetButton("Left") && !myMasonInput.GetButton("Right") && Check_If_Grounded.isGrounded)
+			// player does not slide. A dodge keeps its latched direction.
+			if (!myMasonInput.GetButton("Up") && !myMasonInput.GetButton("Down") && !myMasonInput.GetButton("Left") && !myMasonInput.GetButton("Right") && Check_If_Grounded.isGrounded && !isDodging)
 				rb.velocity = new Vector3(0f, saveVelocityY, 0f);
         }
 	}

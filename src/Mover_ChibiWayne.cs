@@ -398,9 +398,7 @@ public class Mover_ChibiWayne : MonoBehaviour {
 
         //Launch a sword along the right vector
         if (facingRight){
-            // The right-side spawn uses swordSpawnHeight for X as well as Y, so the two sides are
-            // not symmetric.
-            var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnHeight, swordSpawnHeight, 0), myTransform.rotation);
+            var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentSword.GetComponent<Rigidbody2D>().AddForce(new Vector2(swordForce, 0), ForceMode2D.Impulse);
             currentSword.transform.localScale = new Vector3(swordScale, swordScale, swordScale);
             Destroy(currentSword, swordLifeTime);
@@ -422,7 +420,7 @@ public class Mover_ChibiWayne : MonoBehaviour {
 
         //Launch a BigShot along the right vector
         if (facingRight){
-            var currentBigShot = (GameObject)Instantiate(bigShotPrefab, myTransform.TransformPoint(swordSpawnHeight, swordSpawnHeight, 0), myTransform.rotation);
+            var currentBigShot = (GameObject)Instantiate(bigShotPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentBigShot.GetComponent<Rigidbody2D>().AddForce(new Vector2(bigShotForce, 0), ForceMode2D.Impulse);
             currentBigShot.transform.localScale = new Vector3(swordScale, swordScale, swordScale);
             Destroy(currentBigShot, bigShotLifeTime);
@@ -505,8 +503,8 @@ public class Mover_ChibiWayne : MonoBehaviour {
 
             //If there is no input and not flying through wall or dashing, all motion needs to fade to near 0, but not exactly 0 or the sprite will flip
             if(isDodging == false && isAirDashing == false && myMasonInput != null){
-                if(myMasonInput.GetButtonDown("Left") == false && 
-                    myMasonInput.GetButtonDown("Right") == false &&
+                if(myMasonInput.GetButton("Left") == false && 
+                    myMasonInput.GetButton("Right") == false &&
                     Check_If_Grounded_ChibiWayne.eastSideHit2D_Chibi == false &&
                   Check_If_Grounded_ChibiWayne.westSideHit2D_Chibi == false){
                     //deceleration adjustment to X velocity

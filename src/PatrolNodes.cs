@@ -66,7 +66,7 @@ public class PatrolNodes : MonoBehaviour
 
         // changingDestination blocks re-entry for 0.2 s, because remainingDistance can still read
         // near zero for a frame or two after a new destination is set.
-        if (agent.remainingDistance < 0.1f && !changingDestination)
+        if (points.Length > 0 && agent.remainingDistance < 0.1f && !changingDestination)
         {
             if (waitAtNodes && speedResetBool == false)
             {
