@@ -191,8 +191,6 @@ public class Mover : MonoBehaviour {
 	}
 
 	void Update() {
-        bool boolTrue = true;
-
         // The input object may appear after this component starts, so the lookup is retried until
         // it is found. Nothing moves until then.
         if (myMasonInput == null) {
@@ -357,7 +355,7 @@ public class Mover : MonoBehaviour {
 
                 // Running only raises the speed cap on the ground, so jumps keep whatever cap was
                 // set at takeoff.
-                if (Check_If_Grounded.isGrounded == boolTrue && !twinStickScript.firingLocked) {
+                if (Check_If_Grounded.isGrounded && !twinStickScript.firingLocked) {
 					maxSpeed = initialMaxSpeed * runMultiplier;
 				}
 			}

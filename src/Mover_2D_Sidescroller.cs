@@ -118,16 +118,16 @@ public class Mover_2D_Sidescroller : MonoBehaviour {
             if (facingRight){
                 // The spawn point is in local space, 0.2 ahead and 0.8 up, so it follows the
                 // object's rotation and scale.
-                var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnOffset, 0.8f, 0), myTransform.rotation);
+                var currentSword = Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnOffset, 0.8f, 0), myTransform.rotation);
                 currentSword.GetComponent<Rigidbody2D>().AddForce(new Vector2(swordForce, 0), ForceMode2D.Impulse);
                 Destroy(currentSword, swordLifeTime);
             }else{
-                var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(-swordSpawnOffset, 0.8f, 0), myTransform.rotation);
+                var currentSword = Instantiate(swordPrefab, myTransform.TransformPoint(-swordSpawnOffset, 0.8f, 0), myTransform.rotation);
                 currentSword.GetComponent<Rigidbody2D>().AddForce(new Vector2(-swordForce, 0), ForceMode2D.Impulse);
                 // A negative X scale mirrors the sprite so the left-moving sword faces its
                 // direction of travel.
                 currentSword.transform.localScale = new Vector3(-1f, 1f, 1f);
-                Destroy(currentSword, swordLifeTime);;
+                Destroy(currentSword, swordLifeTime);
             }
         }
         

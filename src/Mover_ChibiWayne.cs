@@ -398,15 +398,15 @@ public class Mover_ChibiWayne : MonoBehaviour {
 
         //Launch a sword along the right vector
         if (facingRight){
-            var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
+            var currentSword = Instantiate(swordPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentSword.GetComponent<Rigidbody2D>().AddForce(new Vector2(swordForce, 0), ForceMode2D.Impulse);
             currentSword.transform.localScale = new Vector3(swordScale, swordScale, swordScale);
             Destroy(currentSword, swordLifeTime);
         }else{
-            var currentSword = (GameObject)Instantiate(swordPrefab, myTransform.TransformPoint(-swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
+            var currentSword = Instantiate(swordPrefab, myTransform.TransformPoint(-swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentSword.GetComponent<Rigidbody2D>().AddForce(new Vector2(-swordForce, 0), ForceMode2D.Impulse);
             currentSword.transform.localScale = new Vector3(-swordScale, swordScale, swordScale);
-            Destroy(currentSword, swordLifeTime);;
+            Destroy(currentSword, swordLifeTime);
         }
     }
 
@@ -420,15 +420,15 @@ public class Mover_ChibiWayne : MonoBehaviour {
 
         //Launch a BigShot along the right vector
         if (facingRight){
-            var currentBigShot = (GameObject)Instantiate(bigShotPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
+            var currentBigShot = Instantiate(bigShotPrefab, myTransform.TransformPoint(swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentBigShot.GetComponent<Rigidbody2D>().AddForce(new Vector2(bigShotForce, 0), ForceMode2D.Impulse);
             currentBigShot.transform.localScale = new Vector3(swordScale, swordScale, swordScale);
             Destroy(currentBigShot, bigShotLifeTime);
         }else{
-            var currentBigShot = (GameObject)Instantiate(bigShotPrefab, myTransform.TransformPoint(-swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
+            var currentBigShot = Instantiate(bigShotPrefab, myTransform.TransformPoint(-swordSpawnOffset, swordSpawnHeight, 0), myTransform.rotation);
             currentBigShot.GetComponent<Rigidbody2D>().AddForce(new Vector2(-bigShotForce, 0), ForceMode2D.Impulse);
             currentBigShot.transform.localScale = new Vector3(-swordScale, swordScale, swordScale);
-            Destroy(currentBigShot, bigShotLifeTime);;
+            Destroy(currentBigShot, bigShotLifeTime);
         }
     }
 

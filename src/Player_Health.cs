@@ -43,7 +43,7 @@ public class Player_Health : MonoBehaviour {
         yRandom = Random.Range(0.5f, 0.8f);
 
         dropletPosition = new Vector3(xRandom, yRandom + height, 0);
-        GameObject spawndroplet = (GameObject)Instantiate(Droplet, myTransform.position + dropletPosition, myTransform.rotation);
+        GameObject spawndroplet = Instantiate(Droplet, myTransform.position + dropletPosition, myTransform.rotation);
         Destroy(spawndroplet, 3);
     }
 

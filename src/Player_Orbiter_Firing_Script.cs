@@ -97,7 +97,7 @@ public class Player_Orbiter_Firing_Script : MonoBehaviour
             transform.eulerAngles = new Vector3(0, 135, 0);
         }
 
-        GameObject projectile2 = (GameObject)Instantiate(Projectile2, myTransform.position, myTransform.rotation);
+        GameObject projectile2 = Instantiate(Projectile2, myTransform.position, myTransform.rotation);
         // Pushes the first child Rigidbody found; the prefab must have one or this call throws.
         projectile2.GetComponentInChildren<Rigidbody>().AddForce(myTransform.forward * 3, ForceMode.Impulse);
         // The projectile lives only 0.1 s, giving a short-range hit.
