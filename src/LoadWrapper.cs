@@ -10,7 +10,7 @@ public static class LoadWrapper
     /// </summary>
     public static void LoadScene(string sceneName, LoadSceneMode mode)
     {
-        BrirotraLoader nl = GameObject.Find("BrirotraLoader").GetComponent<BrirotraLoader>();
-        nl.LoadSceneByName(sceneName);
+        BrirotraLoader loader = GameObject.Find("BrirotraLoader").GetComponent<BrirotraLoader>();
+        loader.LoadSceneByName(sceneName);
     }
 }
